@@ -1,0 +1,24 @@
+using System;
+
+namespace DesktopNavigator.model
+{
+    /// <summary>
+    /// Evritra Navigator container for app
+    /// </summary>
+    public class DesktopNavigatorBorderApp:DesktopNavigatorBorder
+    {
+        public override void StartUp()
+        {
+            System.Diagnostics.ProcessStartInfo processStartInfo = new System.Diagnostics.ProcessStartInfo();
+            processStartInfo.FileName = this.Url;
+            int separatorIndex = this.Url.LastIndexOf("\\");
+            if (separatorIndex >= 0)
+            {
+                string workingDirectory = this.Url.Substring(0, separatorIndex);
+                processStartInfo.WorkingDirectory = workingDirectory;
+            }
+            
+            System.Diagnostics.Process.Start(processStartInfo);
+        }
+    }
+}
