@@ -1,0 +1,9 @@
+namespace ConfigWindow
+{
+    /// <summary>
+    /// 任务栏
+    /// </summary>
+    public class WinTaskBar
+    {
+    }
+}
