@@ -478,9 +478,19 @@ namespace ConfigWindow
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                doc.Load(xmlPath);
+                try
+                {
+                    doc.Load(xmlPath);
+                }
+                catch (Exception)
+                {
+                    //a corrupt file is written anew with the defaults
+                    File.Delete(xmlPath);
+                    InitConfigFile();
+                    return;
+                }
                 XmlElement root = doc.DocumentElement;
-                XmlNode node = root.SelectSingleNode("//language");
+                XmlNode node = root.SelectSingleNode("//language") ?? root.AppendChild(doc.CreateElement("language"));
                 node.InnerText = GetLanguage();
                 doc.Save(xmlPath);
             }
