@@ -1569,11 +1569,11 @@ namespace DesktopNavigator
                 colter.G = 255;
                 colter.R = 255;
                 rect.Fill = new SolidColorBrush(colter);
-                Canvas.SetLeft(rect, Convert.ToInt32((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width - rect.Width) / 2));
+                Canvas.SetLeft(rect, Convert.ToInt32((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / dpiScale - rect.Width) / 2));
 
 
 
-                Canvas.SetTop(rect, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height * dpiScale - rect.Height + 5);
+                Canvas.SetTop(rect, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale - rect.Height + 5);
                 myCanvas.Children.Add(rect);
                 Panel.SetZIndex(rect, 1000);
                 rect.PreviewDragOver += rect_PreviewDragOver;
