@@ -56,7 +56,7 @@ namespace DesktopNavigator
         /// 输出后台操作信息
         /// </summary>
         /// <param name="msg">后台操作信息</param>
-        public void whiteLog(string msg)
+        public void writeLog(string msg)
         {
             try
             {

@@ -162,9 +162,9 @@ namespace DesktopNavigator
                 if (myCanvas.Children.Contains(elline))
                 {
                     barapi.appbardata abd = new barapi.appbardata();
-                    uint recall = barapi.SHAppBarMessage(4, ref abd);
+                    uint appBarState = barapi.SHAppBarMessage(4, ref abd);
                     uint appbarstateAutoHide = 0x00000001;
-                    if ((recall & appbarstateAutoHide) != 0)
+                    if ((appBarState & appbarstateAutoHide) != 0)
                     {
                         if (autoHide == 1)
                         {
@@ -206,7 +206,7 @@ namespace DesktopNavigator
         /// <summary>
         /// 菜单滑过的滑道长度
         /// </summary>
-        public int silderBarLong = 255;
+        public int sliderBarLength = 255;
         /// <summary>
         /// 初始化自定义图标个数
         /// </summary>
@@ -328,7 +328,7 @@ namespace DesktopNavigator
         /// <summary>
         /// 是否处于单击状态
         /// </summary>
-        public bool isDtmCilck;
+        public bool isDtmClick;
         /// <summary>
         /// 菜单是否已显示
         /// </summary>
@@ -340,7 +340,7 @@ namespace DesktopNavigator
         /// <summary>
         /// 触摸滑条
         /// </summary>
-        public SlideBar s;
+        public SlideBar slideBar;
         /// <summary>
         /// 系统DPI缩放比
         /// </summary>
@@ -356,14 +356,14 @@ namespace DesktopNavigator
                 //是否启动单实例检测
                 InitIsAppStartedUp();
                 this.InitializeComponent();
-                Color colter = new Color();
-                colter.A = 1;
-                colter.B = 255;
-                colter.G = 255;
-                colter.R = 255;
-                this.myCanvas.Background = new SolidColorBrush(colter);
-                this.s = new SlideBar(true);
-                s.sbArriveEvent += new SlideBarEventHandler(ParseWMIEventData);
+                Color color = new Color();
+                color.A = 1;
+                color.B = 255;
+                color.G = 255;
+                color.R = 255;
+                this.myCanvas.Background = new SolidColorBrush(color);
+                this.slideBar = new SlideBar(true);
+                slideBar.sbArriveEvent += new SlideBarEventHandler(ParseWMIEventData);
             }
             catch (Exception ex)
             {
@@ -380,12 +380,12 @@ namespace DesktopNavigator
             {
                 if (IconsCount > 0)
                 {
-                    sIconWidth = (silderBarLong + 1) / IconsCount;
+                    sIconWidth = (sliderBarLength + 1) / IconsCount;
                     int index;
                     int offset = 0;
-                    if ((silderBarLong + 1) % IconsCount != 0)
+                    if ((sliderBarLength + 1) % IconsCount != 0)
                     {
-                        int remainder = (silderBarLong + 1) % IconsCount;
+                        int remainder = (sliderBarLength + 1) % IconsCount;
                         if (mouseX / (sIconWidth + 1) > remainder - 1)
                         {
                             index = remainder + (mouseX - (sIconWidth + 1) * remainder) / sIconWidth;
@@ -468,7 +468,7 @@ namespace DesktopNavigator
                     if (choseBorder >= iconList.Count)
                         choseBorder = iconList.Count - 1;
                     if (choseBorder >= 0)
-                        IconRest(choseBorder);
+                        IconReset(choseBorder);
                     choseBorder = index;
                     if (choseBorder >= iconList.Count)
                         choseBorder = iconList.Count - 1;
@@ -501,7 +501,7 @@ namespace DesktopNavigator
                 dropIconIndex = -1;
                 element = null;
 
-                isDtmCilck = false;
+                isDtmClick = false;
                 timerHide = -1;
                 isShow = false;
                 isMoveAfterDown = 0;
@@ -535,8 +535,8 @@ namespace DesktopNavigator
             try
             {
                 // 初始化默认的图标快捷方式
-                LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
-                flyingIcon.InitIconsConfigFile();
+                LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
+                iconLogic.InitIconsConfigFile();
                 Config configData = new Config();
                 configData.InitConfigFile();
                 OS os = new OS();
@@ -592,9 +592,9 @@ namespace DesktopNavigator
                 isMouseEnable = configData.GetIsMouseEnable();
                 //判断任务栏是否自动隐藏
                 barapi.appbardata abd = new barapi.appbardata();
-                uint recall = barapi.SHAppBarMessage(4, ref abd);
+                uint appBarState = barapi.SHAppBarMessage(4, ref abd);
                 uint appbarstateAutoHide = 0x00000001;
-                if ((recall & appbarstateAutoHide) == 0)
+                if ((appBarState & appbarstateAutoHide) == 0)
                 {
                     autoHide = 1;
                 }
@@ -615,8 +615,8 @@ namespace DesktopNavigator
         {
             try
             {
-                LDN.Lib.logic.Icon ff = new LDN.Lib.logic.Icon();
-                iconList = ff.GetCustomIcons();
+                LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
+                iconList = iconLogic.GetCustomIcons();
                 IconsCount = iconList.Count;
             }
             catch (Exception ex)
@@ -693,19 +693,19 @@ namespace DesktopNavigator
                 for (int i = 0; i < iconList.Count; i++)
                 {
                     //生成单个图标
-                    BallControl bllControl = CreateSingleBorder(iconList[i]);
-                    Canvas.SetLeft(bllControl,
+                    BallControl ballControl = CreateSingleBorder(iconList[i]);
+                    Canvas.SetLeft(ballControl,
                         (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / dpiScale - panelImageWidth) / 2 //菜单居中
                         + i * (borderControlWidth - 1));
-                    Canvas.SetTop(bllControl, (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale) - 107 * uiScale);//根据系统DPI缩放
-                    bllControl.MouseMove += bllControl_MouseMove;
-                    bllControl.MouseEnter += borderControl_MouseEnter;
-                    bllControl.MouseLeave += borderControl_MouseLeave;
-                    bllControl.MouseLeftButtonUp += borderControl_MouseLeftButtonUp;
-                    bllControl.MouseLeftButtonDown += borderControl_MouseLeftButtonDown;
-                    bllControl.PreviewDragOver += borderControl_PreviewDragOver;
-                    bllControl.Name = string.Format("border{0}", i);
-                    bordersList.Add(bllControl);
+                    Canvas.SetTop(ballControl, (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale) - 107 * uiScale);//根据系统DPI缩放
+                    ballControl.MouseMove += ballControl_MouseMove;
+                    ballControl.MouseEnter += borderControl_MouseEnter;
+                    ballControl.MouseLeave += borderControl_MouseLeave;
+                    ballControl.MouseLeftButtonUp += borderControl_MouseLeftButtonUp;
+                    ballControl.MouseLeftButtonDown += borderControl_MouseLeftButtonDown;
+                    ballControl.PreviewDragOver += borderControl_PreviewDragOver;
+                    ballControl.Name = string.Format("border{0}", i);
+                    bordersList.Add(ballControl);
                 }
             }
             catch (Exception ex)
@@ -734,9 +734,9 @@ namespace DesktopNavigator
             {
                 BitmapImage front = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconNone);
                 BitmapImage icon;
-                LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
+                LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
                 string url = mIcon.Url;
-                icon = flyingIcon.GetIconImage(url, false);
+                icon = iconLogic.GetIconImage(url, false);
                 BallControl bcNoImg = CreateBorder(front, icon, mIcon);
                 return bcNoImg;
             }
@@ -781,22 +781,22 @@ namespace DesktopNavigator
         {
             try
             {
-                LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
-                AddBallControl acit = new AddBallControl(this.uiScale);
+                LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
+                AddBallControl addBall = new AddBallControl(this.uiScale);
 
                 ImageBrush ib = new ImageBrush();
-                ib.ImageSource = flyingIcon.GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.addSingleIcon);
+                ib.ImageSource = iconLogic.GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.addSingleIcon);
 
-                acit.border.Background = ib;
+                addBall.border.Background = ib;
                 if (File.Exists(addIcon.Url) || Directory.Exists(addIcon.Url))
                 {
-                    acit.img.Source = flyingIcon.GetIconImage(addIcon.Url, false);
+                    addBall.img.Source = iconLogic.GetIconImage(addIcon.Url, false);
                 }
                 else
                 {
-                    acit.img.Source = null;
+                    addBall.img.Source = null;
                 }
-                return acit;
+                return addBall;
             }
             catch (Exception ex)
             {
@@ -840,7 +840,7 @@ namespace DesktopNavigator
                 {
                     dtm.Stop();
                 }
-                isDtmCilck = false;
+                isDtmClick = false;
             }
             catch (Exception ex)
             {
@@ -879,11 +879,11 @@ namespace DesktopNavigator
                     {
                         launchTm.Stop();
                     }
-                    isDtmCilck = true;
+                    isDtmClick = true;
                     if (bordersList.Count > 0)
                     {
                         if (choseBorder >= 0)
-                            IconLanuch(choseBorder);
+                            IconLaunch(choseBorder);
                     }
                 }
             }
@@ -927,7 +927,7 @@ namespace DesktopNavigator
                     element = sender as FrameworkElement;
                     if (!isEdit)
                     {
-                        isDtmCilck = false;
+                        isDtmClick = false;
                         isEdit = true;
                         //拉出缩进菜单
                         CreateEditDiv();
@@ -947,7 +947,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconRest((int)choseBorder);
+                            IconReset((int)choseBorder);
                         }
 
                     }
@@ -999,7 +999,7 @@ namespace DesktopNavigator
                         mousePosition = e.GetPosition(this.myCanvas);
                         if (tempMouseEnable == 2 && dropIconIndex >= 0)
                         {
-                            IconLanuch(dropIconIndex);
+                            IconLaunch(dropIconIndex);
                         }
                         if (element != null)
                             element.CaptureMouse();
@@ -1022,13 +1022,13 @@ namespace DesktopNavigator
             }
         }
 
-        private void bllControl_MouseMove(object sender, MouseEventArgs e)
+        private void ballControl_MouseMove(object sender, MouseEventArgs e)
         {
             try
             {
-                if (isDtmCilck)
+                if (isDtmClick)
                 {
-                    isDtmCilck = false;
+                    isDtmClick = false;
                 }
                 if (isMoveAfterDown == 1)
                 {
@@ -1039,7 +1039,7 @@ namespace DesktopNavigator
                         isMoveAfterDown = 2;
                         if (dropIconIndex >= 0)
                         {
-                            IconRest(dropIconIndex);
+                            IconReset(dropIconIndex);
                         }
                     }
                 }
@@ -1152,27 +1152,27 @@ namespace DesktopNavigator
                                 BallExplode(bordersList[dropIconIndex]);
                             }
                             //需要删除的图标
-                            LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
-                            flyingIcon.RemoveCustomIcon(dropIconIndex);
+                            LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
+                            iconLogic.RemoveCustomIcon(dropIconIndex);
                         }
                         else
                         {
                             //先移除，后添加
                             myCanvas.Children.Remove(bordersList[(int)dropIconIndex]);
                             bordersList.RemoveAt(dropIconIndex);
-                            BallControl bllControl = CreateSingleBorder(iconList[dropIconIndex]);
-                            Canvas.SetLeft(bllControl,
+                            BallControl ballControl = CreateSingleBorder(iconList[dropIconIndex]);
+                            Canvas.SetLeft(ballControl,
                                            (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / dpiScale - panelImageWidth) / 2 + dropIconIndex * (borderControlWidth - 1));
-                            Canvas.SetTop(bllControl, (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale) - 107 * uiScale);//根据系统DPI缩放
-                            bllControl.MouseMove += bllControl_MouseMove;
-                            bllControl.MouseEnter += borderControl_MouseEnter;
-                            bllControl.MouseLeave += borderControl_MouseLeave;
-                            bllControl.MouseLeftButtonUp += borderControl_MouseLeftButtonUp;
-                            bllControl.MouseLeftButtonDown += borderControl_MouseLeftButtonDown;
-                            bllControl.PreviewDragOver += borderControl_PreviewDragOver;
-                            bllControl.Name = string.Format("border{0}", dropIconIndex);
-                            bordersList.Insert(dropIconIndex, bllControl);
-                            myCanvas.Children.Add(bllControl);
+                            Canvas.SetTop(ballControl, (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale) - 107 * uiScale);//根据系统DPI缩放
+                            ballControl.MouseMove += ballControl_MouseMove;
+                            ballControl.MouseEnter += borderControl_MouseEnter;
+                            ballControl.MouseLeave += borderControl_MouseLeave;
+                            ballControl.MouseLeftButtonUp += borderControl_MouseLeftButtonUp;
+                            ballControl.MouseLeftButtonDown += borderControl_MouseLeftButtonDown;
+                            ballControl.PreviewDragOver += borderControl_PreviewDragOver;
+                            ballControl.Name = string.Format("border{0}", dropIconIndex);
+                            bordersList.Insert(dropIconIndex, ballControl);
+                            myCanvas.Children.Add(ballControl);
                             if (tempMouseEnable == 2)
                             {
                                 IconSelect(dropIconIndex);
@@ -1195,8 +1195,8 @@ namespace DesktopNavigator
                             }
 
                             LDN.Lib.model.Icon icon = iconList[dropIconIndex];
-                            LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
-                            flyingIcon.RemoveCustomIcon(dropIconIndex);
+                            LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
+                            iconLogic.RemoveCustomIcon(dropIconIndex);
 
                             ResetCustomIcons();
 
@@ -1248,7 +1248,7 @@ namespace DesktopNavigator
 
                     if (choseBorder >= iconList.Count)
                         choseBorder = iconList.Count - 1;
-                    IconRest((int)choseBorder);
+                    IconReset((int)choseBorder);
 
                     choseBorder = -2;
                     //计时器，一定时间后消失
@@ -1273,7 +1273,7 @@ namespace DesktopNavigator
                     if (!isEdit && !animating)
                     {
                         isEdit = true;
-                        isDtmCilck = false;
+                        isDtmClick = false;
                         if (this.launchTm != null)
                         {
                             this.launchTm.Stop();
@@ -1287,7 +1287,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconRest((int)choseBorder);
+                            IconReset((int)choseBorder);
                         }
                     }
                 }
@@ -1383,13 +1383,13 @@ namespace DesktopNavigator
                     myCanvas.Children.Remove(addLine);
                     addLine = null;
                 }
-                LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
-                bool isReaped = flyingIcon.GetIconIsRepeat(isSingleFile(e));
-                if (iconList.Count >= 8 || isReaped)
+                LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
+                bool isRepeat = iconLogic.GetIconIsRepeat(GetSingleFilePath(e));
+                if (iconList.Count >= 8 || isRepeat)
                     return;
                 isDragOver = false;
                 e.Handled = true;
-                string path = isSingleFile(e);
+                string path = GetSingleFilePath(e);
                 if (path == null)
                     return;
                 FileInfo file = new FileInfo(path);
@@ -1445,7 +1445,7 @@ namespace DesktopNavigator
             {
                 tempMouseEnable = 2;
 
-                isDtmCilck = false;
+                isDtmClick = false;
                 if (tm != null)
                 {
                     tm.Stop();
@@ -1462,7 +1462,7 @@ namespace DesktopNavigator
             {
                 tempMouseEnable = 2;
 
-                isDtmCilck = false;
+                isDtmClick = false;
                 if (tm != null)
                 {
                     tm.Stop();
@@ -1482,7 +1482,7 @@ namespace DesktopNavigator
                 element = sender as FrameworkElement;
                 if (!isEdit)
                 {
-                    isDtmCilck = false;
+                    isDtmClick = false;
 
                     isEdit = true;
                     CreateEditDiv();
@@ -1501,7 +1501,7 @@ namespace DesktopNavigator
                     {
                         if (choseBorder >= iconList.Count)
                             choseBorder = iconList.Count - 1;
-                        IconRest((int)choseBorder);
+                        IconReset((int)choseBorder);
                     }
                 }
                 #endregion
@@ -1520,7 +1520,7 @@ namespace DesktopNavigator
                     element = sender as FrameworkElement;
                     if (!isEdit)
                     {
-                        isDtmCilck = false;
+                        isDtmClick = false;
                         isEdit = true;
                         CreateEditDiv();
                         if (!isMouseEnable || (isMouseEnable && tempMouseEnable == 1))
@@ -1539,7 +1539,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconRest((int)choseBorder);
+                            IconReset((int)choseBorder);
                         }
                     }
                 }
@@ -1563,12 +1563,12 @@ namespace DesktopNavigator
                 BallControl bc = new BallControl();
                 bc.ChangeUIScale(dpiScale);//菜单对应比
                 rect.Height = bc.ballCanvas.Height;
-                Color colter = new Color();
-                colter.A = 1;
-                colter.B = 255;
-                colter.G = 255;
-                colter.R = 255;
-                rect.Fill = new SolidColorBrush(colter);
+                Color color = new Color();
+                color.A = 1;
+                color.B = 255;
+                color.G = 255;
+                color.R = 255;
+                rect.Fill = new SolidColorBrush(color);
                 Canvas.SetLeft(rect, Convert.ToInt32((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / dpiScale - rect.Width) / 2));
 
 
@@ -1588,14 +1588,14 @@ namespace DesktopNavigator
             try
             {
                 isEdit = true;
-                LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
+                LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
                 try
                 {
                     element = sender as FrameworkElement;
-                    if (isSingleFile(e) != null && iconList.Count < 8)
+                    if (GetSingleFilePath(e) != null && iconList.Count < 8)
                     {
-                        bool isReaped = flyingIcon.GetIconIsRepeat(isSingleFile(e));
-                        if (!isReaped)
+                        bool isRepeat = iconLogic.GetIconIsRepeat(GetSingleFilePath(e));
+                        if (!isRepeat)
                         {
                             e.Effects = DragDropEffects.Copy;
                             Point mouseGoal = e.GetPosition(element);
@@ -1755,24 +1755,24 @@ namespace DesktopNavigator
                 Canvas.SetTop(abc, (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale) - 70 * uiScale);
 
                 //定义数据-1间距移动-1间距
-                int tempirpanelWidth = (int)(-(borderControlWidth) / 2);
-                int temprispanelWidth = (int)((borderControlWidth) / 2);
-                double tempim = panelImageWidth + (int)borderControlWidth;
+                int leftX = (int)(-(borderControlWidth) / 2);
+                int rightX = (int)((borderControlWidth) / 2);
+                double panoWidth = panelImageWidth + (int)borderControlWidth;
 
 
-                DoubleAnimation tempir = new DoubleAnimation
+                DoubleAnimation leftDa = new DoubleAnimation
                 {
-                    To = tempirpanelWidth,
+                    To = leftX,
                     Duration = new Duration(TimeSpan.FromMilliseconds(300))
                 };
-                DoubleAnimation temris = new DoubleAnimation
+                DoubleAnimation rightDa = new DoubleAnimation
                 {
-                    To = temprispanelWidth,
+                    To = rightX,
                     Duration = new Duration(TimeSpan.FromMilliseconds(300))
                 };
-                DoubleAnimation tempim1 = new DoubleAnimation
+                DoubleAnimation panoDa = new DoubleAnimation
                 {
-                    To = tempim,
+                    To = panoWidth,
                     Duration = new Duration(TimeSpan.FromMilliseconds(300))
                 };
                 TranslateTransform ttleft = new TranslateTransform(0, 0);
@@ -1780,16 +1780,16 @@ namespace DesktopNavigator
                 spanelLeft.RenderTransform = ttleft;
                 spanelRight.RenderTransform = ttright;
 
-                tempir.Completed += leftDa_Completed;
+                leftDa.Completed += leftDa_Completed;
 
-                LDN.Lib.logic.Icon flyingIcon = new LDN.Lib.logic.Icon();
-                flyingIcon.AddCustomIcon(addIcon, num);
+                LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
+                iconLogic.AddCustomIcon(addIcon, num);
 
 
-                ttleft.BeginAnimation(TranslateTransform.XProperty, tempir);
+                ttleft.BeginAnimation(TranslateTransform.XProperty, leftDa);
                 animating = true;
-                ttright.BeginAnimation(TranslateTransform.XProperty, temris);
-                imgPano.BeginAnimation(Image.WidthProperty, tempim1);
+                ttright.BeginAnimation(TranslateTransform.XProperty, rightDa);
+                imgPano.BeginAnimation(Image.WidthProperty, panoDa);
                 #endregion
             }
             catch (Exception ex)
@@ -1836,21 +1836,21 @@ namespace DesktopNavigator
             {
                 bordersList[(int)dropIconIndex].iconImg.Opacity = 0;
                 bordersList[(int)dropIconIndex].frontImg.Source = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconRemove5);
-                DoubleAnimation da2 = new DoubleAnimation
+                DoubleAnimation explodeDa = new DoubleAnimation
                 {
                     To = 1.0,
                     Duration = new Duration(TimeSpan.FromMilliseconds(25))
                 };
-                da2.Completed += da2_Completed;
-                da2.AutoReverse = true;
-                bordersList[(int)dropIconIndex].frontImg.BeginAnimation(Image.OpacityProperty, da2);
+                explodeDa.Completed += explodeDa_Completed;
+                explodeDa.AutoReverse = true;
+                bordersList[(int)dropIconIndex].frontImg.BeginAnimation(Image.OpacityProperty, explodeDa);
             }
             catch (Exception ex)
             {
             }
         }
 
-        private void da2_Completed(object sender, EventArgs e)
+        private void explodeDa_Completed(object sender, EventArgs e)
         {
             try
             {
@@ -1879,7 +1879,7 @@ namespace DesktopNavigator
         /// 图标复原
         /// </summary>
         /// <param name="borderIndex"></param>
-        public void IconRest(int borderIndex)
+        public void IconReset(int borderIndex)
         {
             try
             {
@@ -1940,7 +1940,7 @@ namespace DesktopNavigator
         /// 图标启动
         /// </summary>
         /// <param name="borderIndex"></param>
-        public void IconLanuch(int borderIndex)
+        public void IconLaunch(int borderIndex)
         {
             try
             {
@@ -1993,26 +1993,26 @@ namespace DesktopNavigator
                 {
                     if (choseBorder >= iconList.Count)
                         choseBorder = iconList.Count - 1;
-                    IconRest((int)choseBorder);
+                    IconReset((int)choseBorder);
                 }
                 //图标移动时复位
                 if (dropIconIndex != -1)
                 {
                     myCanvas.Children.Remove(bordersList[(int)dropIconIndex]);
                     bordersList.RemoveAt(dropIconIndex);
-                    BallControl bllControl = CreateSingleBorder(iconList[dropIconIndex]);
-                    Canvas.SetLeft(bllControl,
+                    BallControl ballControl = CreateSingleBorder(iconList[dropIconIndex]);
+                    Canvas.SetLeft(ballControl,
                                    (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / dpiScale - panelImageWidth) / 2 + dropIconIndex * (borderControlWidth - 1));
-                    Canvas.SetTop(bllControl, (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale) - 107 * uiScale);//根据系统DPI缩放
-                    bllControl.MouseMove += bllControl_MouseMove;
-                    bllControl.MouseEnter += borderControl_MouseEnter;
-                    bllControl.MouseLeave += borderControl_MouseLeave;
-                    bllControl.MouseLeftButtonUp += borderControl_MouseLeftButtonUp;
-                    bllControl.MouseLeftButtonDown += borderControl_MouseLeftButtonDown;
-                    bllControl.PreviewDragOver += borderControl_PreviewDragOver;
-                    bllControl.Name = string.Format("border{0}", dropIconIndex);
-                    bordersList.Insert(dropIconIndex, bllControl);
-                    myCanvas.Children.Add(bllControl);
+                    Canvas.SetTop(ballControl, (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale) - 107 * uiScale);//根据系统DPI缩放
+                    ballControl.MouseMove += ballControl_MouseMove;
+                    ballControl.MouseEnter += borderControl_MouseEnter;
+                    ballControl.MouseLeave += borderControl_MouseLeave;
+                    ballControl.MouseLeftButtonUp += borderControl_MouseLeftButtonUp;
+                    ballControl.MouseLeftButtonDown += borderControl_MouseLeftButtonDown;
+                    ballControl.PreviewDragOver += borderControl_PreviewDragOver;
+                    ballControl.Name = string.Format("border{0}", dropIconIndex);
+                    bordersList.Insert(dropIconIndex, ballControl);
+                    myCanvas.Children.Add(ballControl);
                     //避免reset custom icons后，拖动位置消失
                     mousePosition.X = mousePosition.Y = 0;
                     element.Cursor = null;
@@ -2023,8 +2023,8 @@ namespace DesktopNavigator
                 DoubleAnimation iconAnimation = new DoubleAnimation();
                 iconAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(hideDuration));
                 {
-                    int tIndex = Convert.ToInt32(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / dpiScale);//任务栏的高度
-                    iconAnimation.To = 121 * uiScale - tIndex + 5;
+                    int taskbarHeight = Convert.ToInt32(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / dpiScale);//任务栏的高度
+                    iconAnimation.To = 121 * uiScale - taskbarHeight + 5;
                     iconAnimation.Completed += new EventHandler(hideDa_Completed);
                     myCanvas.BeginAnimation(Canvas.TopProperty, iconAnimation);
                     trackingMouseMove = false;
@@ -2047,8 +2047,8 @@ namespace DesktopNavigator
                     if (isMouseEnable)
                     {
                         System.Drawing.Rectangle r = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-                        int tIndex = Convert.ToInt32(r.Height / dpiScale - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / dpiScale);//任务栏的高度
-                        if (Canvas.GetTop(myCanvas) == (121 * uiScale - tIndex + 5))
+                        int taskbarHeight = Convert.ToInt32(r.Height / dpiScale - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / dpiScale);//任务栏的高度
+                        if (Canvas.GetTop(myCanvas) == (121 * uiScale - taskbarHeight + 5))
                         {
                             CreateElline();
                             Canvas.SetTop(elline, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale - 123 * uiScale);//根据DPI缩放
@@ -2089,8 +2089,8 @@ namespace DesktopNavigator
                     animating = true;
                     DoubleAnimation iconAnimation = new DoubleAnimation();
                     iconAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(hideDuration));
-                    int tIndex = Convert.ToInt32(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / dpiScale);//任务栏的高度
-                    iconAnimation.To = -tIndex;
+                    int taskbarHeight = Convert.ToInt32(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / dpiScale - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / dpiScale);//任务栏的高度
+                    iconAnimation.To = -taskbarHeight;
                     iconAnimation.Completed += new EventHandler(toShowDa_Completed);
                     myCanvas.BeginAnimation(Canvas.TopProperty, iconAnimation);
                     timerHide = 0;
@@ -2110,7 +2110,7 @@ namespace DesktopNavigator
                 if (isLeaveWhileShow)
                 {
                     isLeaveWhileShow = false;
-                    isDtmCilck = false;
+                    isDtmClick = false;
                     tempMouseEnable = 0;
                     if (tm != null)
                     {
@@ -2118,7 +2118,7 @@ namespace DesktopNavigator
                     }
                     if (choseBorder >= 0)
                     {
-                        IconRest(choseBorder);
+                        IconReset(choseBorder);
                     }
                     ToHide();
                     choseBorder = -2;
@@ -2131,7 +2131,7 @@ namespace DesktopNavigator
                         {
 
                             if (choseBorder >= 0 && choseBorder < iconList.Count)
-                                IconRest((int)choseBorder);
+                                IconReset((int)choseBorder);
                             choseBorder = GetChoseBorderIndex(mouseX);
 
                             if (choseBorder != -2 && choseBorder != -1)
@@ -2202,7 +2202,7 @@ namespace DesktopNavigator
         /// </summary>
         /// <param name="e">拖动事件</param>
         /// <returns>路径</returns>
-        private string isSingleFile(DragEventArgs e)
+        private string GetSingleFilePath(DragEventArgs e)
         {
             try
             {
@@ -2212,16 +2212,16 @@ namespace DesktopNavigator
                     // 拖拽文件的绝对路径字符数,本来正常的情况下是一个数组，但现在被限制了，只能拖拽一个文件，所以是 Length == 1;
 
                     // 文件拖拽的检验
-                    string[] s = e.Data.GetData(DataFormats.FileDrop, true) as string[];
-                    if (s.Length == 1)
+                    string[] files = e.Data.GetData(DataFormats.FileDrop, true) as string[];
+                    if (files.Length == 1)
                     {
-                        if (System.IO.File.Exists(s[0]))
+                        if (System.IO.File.Exists(files[0]))
                         {
-                            return s[0];
+                            return files[0];
                         }
-                        if (System.IO.Directory.Exists(s[0]))
+                        if (System.IO.Directory.Exists(files[0]))
                         {
-                            return s[0];
+                            return files[0];
                         }
                     }
                 }
@@ -2236,9 +2236,9 @@ namespace DesktopNavigator
         {
             try
             {
-                if (null != s)
+                if (null != slideBar)
                 {
-                    s.SetSlideBarStatus((byte)SlideBarState.NOTACTIVE, 32);
+                    slideBar.SetSlideBarStatus((byte)SlideBarState.NOTACTIVE, 32);
                 }
             }
             catch
@@ -2285,9 +2285,9 @@ namespace DesktopNavigator
                             {
                                 mouseX = Convert.ToInt32(sbData.bPosition);
                                 int xNum = GetChoseBorderIndex(mouseX);
-                                if (isDtmCilck && choseBorder != xNum)
+                                if (isDtmClick && choseBorder != xNum)
                                 {
-                                    isDtmCilck = false;
+                                    isDtmClick = false;
                                 }
                                 if (choseBorder != xNum)
                                 {
@@ -2322,9 +2322,9 @@ namespace DesktopNavigator
                                 {
                                     mouseX = Convert.ToInt32(sbData.bPosition);
                                     int xNum = GetChoseBorderIndex(mouseX);
-                                    if (isDtmCilck && choseBorder != xNum)
+                                    if (isDtmClick && choseBorder != xNum)
                                     {
-                                        isDtmCilck = false;
+                                        isDtmClick = false;
                                     }
                                     if (choseBorder != xNum)
                                     {
@@ -2345,9 +2345,9 @@ namespace DesktopNavigator
                             if (bordersList.Count > 0)
                             {
                                 int xNum = GetChoseBorderIndex(mouseX);
-                                if (isDtmCilck && choseBorder != xNum)
+                                if (isDtmClick && choseBorder != xNum)
                                 {
-                                    isDtmCilck = false;
+                                    isDtmClick = false;
                                 }
                             }
                             if (!isEdit)
@@ -2381,9 +2381,9 @@ namespace DesktopNavigator
                                 if (!animating)
                                 {
                                     //单击判断
-                                    if (isDtmCilck)
+                                    if (isDtmClick)
                                     {
-                                        isDtmCilck = false;
+                                        isDtmClick = false;
                                         if (this.launchTm != null)
                                         {
                                             this.launchTm.Stop();
@@ -2402,7 +2402,7 @@ namespace DesktopNavigator
                                                 ((DesktopNavigatorBorder)bordersList[(int)choseBorder]).StartUp();
                                             }
                                             if (choseBorder >= 0)
-                                                IconRest((int)choseBorder);
+                                                IconReset((int)choseBorder);
                                         }
                                         catch
                                         {
@@ -2410,14 +2410,14 @@ namespace DesktopNavigator
                                             {
                                                 tm.Start();
                                             }
-                                            isDtmCilck = false;
+                                            isDtmClick = false;
                                             tempMouseEnable = 0;
                                             if (tm != null)
                                             {
                                                 tm.Stop();
                                             }
                                             if (choseBorder >= 0)
-                                                IconRest(choseBorder);
+                                                IconReset(choseBorder);
                                             ToHide();
                                             if (timerHide == 0 && tm != null)
                                             {
@@ -2429,7 +2429,7 @@ namespace DesktopNavigator
                                         {
                                             tm.Start();
                                         }
-                                        isDtmCilck = false;
+                                        isDtmClick = false;
                                         tempMouseEnable = 0;
                                     }
                                     else
@@ -2452,7 +2452,7 @@ namespace DesktopNavigator
                                             xhDt.Start();
                                         }
                                         if (choseBorder >= 0)
-                                            IconRest((int)choseBorder);
+                                            IconReset((int)choseBorder);
                                     }
                                     isEdit = false;
                                     if (tm != null)
