@@ -162,9 +162,8 @@ namespace DesktopNavigator
                 if (myCanvas.Children.Contains(elline))
                 {
                     barapi.appbardata abd = new barapi.appbardata();
-                    uint appBarState = barapi.SHAppBarMessage(4, ref abd);
-                    uint appbarstateAutoHide = 0x00000001;
-                    if ((appBarState & appbarstateAutoHide) != 0)
+                    uint appBarState = barapi.SHAppBarMessage((uint)barapi.appbarmessages.getstate, ref abd);
+                    if ((appBarState & (uint)barapi.appbarstates.autohide) != 0)
                     {
                         if (autoHide == 1)
                         {
@@ -592,9 +591,8 @@ namespace DesktopNavigator
                 isMouseEnable = configData.GetIsMouseEnable();
                 //判断任务栏是否自动隐藏
                 barapi.appbardata abd = new barapi.appbardata();
-                uint appBarState = barapi.SHAppBarMessage(4, ref abd);
-                uint appbarstateAutoHide = 0x00000001;
-                if ((appBarState & appbarstateAutoHide) == 0)
+                uint appBarState = barapi.SHAppBarMessage((uint)barapi.appbarmessages.getstate, ref abd);
+                if ((appBarState & (uint)barapi.appbarstates.autohide) == 0)
                 {
                     autoHide = 1;
                 }
@@ -733,12 +731,9 @@ namespace DesktopNavigator
             try
             {
                 BitmapImage front = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconNone);
-                BitmapImage icon;
                 LDN.Lib.logic.Icon iconLogic = new LDN.Lib.logic.Icon();
-                string url = mIcon.Url;
-                icon = iconLogic.GetIconImage(url, false);
-                BallControl bcNoImg = CreateBorder(front, icon, mIcon);
-                return bcNoImg;
+                BitmapImage icon = iconLogic.GetIconImage(mIcon.Url, false);
+                return CreateBorder(front, icon, mIcon);
             }
             catch (Exception ex)
             {
@@ -749,9 +744,7 @@ namespace DesktopNavigator
         {
             try
             {
-                String className = "";
-                className = icon.IconTypeString;
-                DesktopNavigatorBorder bc = BorderFactory.CreateBorder(className);
+                DesktopNavigatorBorder bc = BorderFactory.CreateBorder(icon.IconTypeString);
 
                 bc.lName.Content = icon.Name;
                 bc.Ldn = this;
@@ -860,7 +853,7 @@ namespace DesktopNavigator
                 ToHide();
                 if (timerHide == 0)
                 {
-                    bordersList[(int)choseBorder].Border_MouseLeave();
+                    bordersList[choseBorder].Border_MouseLeave();
                 }
                 timerHide = 1;
             }
@@ -906,7 +899,7 @@ namespace DesktopNavigator
                 ToHide();
                 if (timerHide == 0)
                 {
-                    bordersList[(int)choseBorder].Border_MouseLeave();
+                    bordersList[choseBorder].Border_MouseLeave();
                 }
                 timerHide = 1;
                 xhDt = null;
@@ -947,7 +940,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconReset((int)choseBorder);
+                            IconReset(choseBorder);
                         }
 
                     }
@@ -1004,8 +997,8 @@ namespace DesktopNavigator
                         if (element != null)
                             element.CaptureMouse();
 
-                        originalCanvasTop = Convert.ToDouble(element.GetValue(Canvas.TopProperty).ToString());
-                        originalCanvasLeft = Convert.ToDouble(element.GetValue(Canvas.LeftProperty).ToString());
+                        originalCanvasTop = Canvas.GetTop(element);
+                        originalCanvasLeft = Canvas.GetLeft(element);
                         originalMouseX = e.GetPosition(this.myCanvas).X;
                         originalMouseY = e.GetPosition(this.myCanvas).Y;
 
@@ -1123,7 +1116,7 @@ namespace DesktopNavigator
                     }
                     try
                     {
-                        ((DesktopNavigatorBorder)bordersList[(int)choseBorder]).StartUp();
+                        ((DesktopNavigatorBorder)bordersList[choseBorder]).StartUp();
                     }
                     catch
                     { }
@@ -1158,7 +1151,7 @@ namespace DesktopNavigator
                         else
                         {
                             //先移除，后添加
-                            myCanvas.Children.Remove(bordersList[(int)dropIconIndex]);
+                            myCanvas.Children.Remove(bordersList[dropIconIndex]);
                             bordersList.RemoveAt(dropIconIndex);
                             BallControl ballControl = CreateSingleBorder(iconList[dropIconIndex]);
                             Canvas.SetLeft(ballControl,
@@ -1228,7 +1221,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconSelect((int)choseBorder);
+                            IconSelect(choseBorder);
                             if (tm != null)
                             {
                                 tm.Start();
@@ -1248,7 +1241,7 @@ namespace DesktopNavigator
 
                     if (choseBorder >= iconList.Count)
                         choseBorder = iconList.Count - 1;
-                    IconReset((int)choseBorder);
+                    IconReset(choseBorder);
 
                     choseBorder = -2;
                     //计时器，一定时间后消失
@@ -1287,7 +1280,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconReset((int)choseBorder);
+                            IconReset(choseBorder);
                         }
                     }
                 }
@@ -1308,7 +1301,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconSelect((int)choseBorder);
+                            IconSelect(choseBorder);
                         }
                     }
                 }
@@ -1501,7 +1494,7 @@ namespace DesktopNavigator
                     {
                         if (choseBorder >= iconList.Count)
                             choseBorder = iconList.Count - 1;
-                        IconReset((int)choseBorder);
+                        IconReset(choseBorder);
                     }
                 }
                 #endregion
@@ -1539,7 +1532,7 @@ namespace DesktopNavigator
                         {
                             if (choseBorder >= iconList.Count)
                                 choseBorder = iconList.Count - 1;
-                            IconReset((int)choseBorder);
+                            IconReset(choseBorder);
                         }
                     }
                 }
@@ -1668,7 +1661,7 @@ namespace DesktopNavigator
                                 {
                                     if (choseBorder >= iconList.Count)
                                         choseBorder = iconList.Count - 1;
-                                    IconSelect((int)choseBorder);
+                                    IconSelect(choseBorder);
                                 }
                             }
                             if (isMouseEnable && tempMouseEnable == 2)
@@ -1719,7 +1712,6 @@ namespace DesktopNavigator
         {
             try
             {
-                #region 1 2 3
                 StackPanel spanelLeft = new StackPanel();
                 StackPanel spanelRight = new StackPanel();
                 spanelLeft.Orientation = Orientation.Horizontal;
@@ -1790,7 +1782,6 @@ namespace DesktopNavigator
                 animating = true;
                 ttright.BeginAnimation(TranslateTransform.XProperty, rightDa);
                 imgPano.BeginAnimation(Image.WidthProperty, panoDa);
-                #endregion
             }
             catch (Exception ex)
             {
@@ -1809,7 +1800,7 @@ namespace DesktopNavigator
                     {
                         if (choseBorder >= iconList.Count)
                             choseBorder = iconList.Count - 1;
-                        IconSelect((int)choseBorder);
+                        IconSelect(choseBorder);
                         if (isMouseEnable && tempMouseEnable == 2)
                         {
                             if (tm != null)
@@ -1834,8 +1825,8 @@ namespace DesktopNavigator
         {
             try
             {
-                bordersList[(int)dropIconIndex].iconImg.Opacity = 0;
-                bordersList[(int)dropIconIndex].frontImg.Source = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconRemove5);
+                bordersList[dropIconIndex].iconImg.Opacity = 0;
+                bordersList[dropIconIndex].frontImg.Source = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconRemove5);
                 DoubleAnimation explodeDa = new DoubleAnimation
                 {
                     To = 1.0,
@@ -1843,7 +1834,7 @@ namespace DesktopNavigator
                 };
                 explodeDa.Completed += explodeDa_Completed;
                 explodeDa.AutoReverse = true;
-                bordersList[(int)dropIconIndex].frontImg.BeginAnimation(Image.OpacityProperty, explodeDa);
+                bordersList[dropIconIndex].frontImg.BeginAnimation(Image.OpacityProperty, explodeDa);
             }
             catch (Exception ex)
             {
@@ -1952,10 +1943,10 @@ namespace DesktopNavigator
                     }
                     launchTm = null;
                 }
-                bordersList[(int)choseBorder].frontImg.Source = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconTrigger);
-                bordersList[(int)choseBorder].backImg.Source = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconTriggerBack);
-                bordersList[(int)choseBorder].backImg.Opacity = 1;
-                bordersList[(int)choseBorder].Border_MouseEnter();
+                bordersList[choseBorder].frontImg.Source = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconTrigger);
+                bordersList[choseBorder].backImg.Source = new LDN.Lib.logic.Icon().GetBitmapImageFromDll(LDN.Lib.model.Icon.AppImage.singleIconTriggerBack);
+                bordersList[choseBorder].backImg.Opacity = 1;
+                bordersList[choseBorder].Border_MouseEnter();
             }
             catch (Exception ex)
             {
@@ -1993,12 +1984,12 @@ namespace DesktopNavigator
                 {
                     if (choseBorder >= iconList.Count)
                         choseBorder = iconList.Count - 1;
-                    IconReset((int)choseBorder);
+                    IconReset(choseBorder);
                 }
                 //图标移动时复位
                 if (dropIconIndex != -1)
                 {
-                    myCanvas.Children.Remove(bordersList[(int)dropIconIndex]);
+                    myCanvas.Children.Remove(bordersList[dropIconIndex]);
                     bordersList.RemoveAt(dropIconIndex);
                     BallControl ballControl = CreateSingleBorder(iconList[dropIconIndex]);
                     Canvas.SetLeft(ballControl,
@@ -2131,14 +2122,14 @@ namespace DesktopNavigator
                         {
 
                             if (choseBorder >= 0 && choseBorder < iconList.Count)
-                                IconReset((int)choseBorder);
+                                IconReset(choseBorder);
                             choseBorder = GetChoseBorderIndex(mouseX);
 
                             if (choseBorder != -2 && choseBorder != -1)
                             {
                                 if (choseBorder >= iconList.Count)
                                     choseBorder = iconList.Count - 1;
-                                IconSelect((int)choseBorder);
+                                IconSelect(choseBorder);
                             }
                         }
                     }
@@ -2150,7 +2141,7 @@ namespace DesktopNavigator
                             {
                                 if (choseBorder >= iconList.Count)
                                     choseBorder = iconList.Count - 1;
-                                IconSelect((int)choseBorder);
+                                IconSelect(choseBorder);
                             }
                         }
                     }
@@ -2283,7 +2274,7 @@ namespace DesktopNavigator
                             tempMouseEnable = 1;
                             if (bordersList.Count > 0)
                             {
-                                mouseX = Convert.ToInt32(sbData.bPosition);
+                                mouseX = sbData.bPosition;
                                 int xNum = GetChoseBorderIndex(mouseX);
                                 if (isDtmClick && choseBorder != xNum)
                                 {
@@ -2320,7 +2311,7 @@ namespace DesktopNavigator
                                 tempMouseEnable = 1;
                                 if (bordersList.Count > 0)
                                 {
-                                    mouseX = Convert.ToInt32(sbData.bPosition);
+                                    mouseX = sbData.bPosition;
                                     int xNum = GetChoseBorderIndex(mouseX);
                                     if (isDtmClick && choseBorder != xNum)
                                     {
@@ -2341,7 +2332,7 @@ namespace DesktopNavigator
                                 ToShow();
                             }
                             tempMouseEnable = 1;
-                            mouseX = Convert.ToInt32(sbData.bPosition);
+                            mouseX = sbData.bPosition;
                             if (bordersList.Count > 0)
                             {
                                 int xNum = GetChoseBorderIndex(mouseX);
@@ -2399,10 +2390,10 @@ namespace DesktopNavigator
                                             trackingMouseMove = false;
                                             if (!isEdit)
                                             {
-                                                ((DesktopNavigatorBorder)bordersList[(int)choseBorder]).StartUp();
+                                                ((DesktopNavigatorBorder)bordersList[choseBorder]).StartUp();
                                             }
                                             if (choseBorder >= 0)
-                                                IconReset((int)choseBorder);
+                                                IconReset(choseBorder);
                                         }
                                         catch
                                         {
@@ -2452,7 +2443,7 @@ namespace DesktopNavigator
                                             xhDt.Start();
                                         }
                                         if (choseBorder >= 0)
-                                            IconReset((int)choseBorder);
+                                            IconReset(choseBorder);
                                     }
                                     isEdit = false;
                                     if (tm != null)

@@ -11,8 +11,7 @@ namespace DesktopNavigator.factory
         /// <returns>方块空间</returns>
         public static model.DesktopNavigatorBorder CreateBorder(string borderName)
         {
-            model.DesktopNavigatorBorder border = (model.DesktopNavigatorBorder)Assembly.GetExecutingAssembly().CreateInstance("DesktopNavigator.model." + borderName);//创建方块
-            return border;
+            return (model.DesktopNavigatorBorder)Assembly.GetExecutingAssembly().CreateInstance("DesktopNavigator.model." + borderName);//创建方块
         }
     }
 }

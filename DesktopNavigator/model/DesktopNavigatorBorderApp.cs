@@ -14,8 +14,7 @@ namespace DesktopNavigator.model
             int separatorIndex = this.Url.LastIndexOf("\\");
             if (separatorIndex >= 0)
             {
-                string workingDirectory = this.Url.Substring(0, separatorIndex);
-                processStartInfo.WorkingDirectory = workingDirectory;
+                processStartInfo.WorkingDirectory = this.Url.Substring(0, separatorIndex);
             }
             
             System.Diagnostics.Process.Start(processStartInfo);
