@@ -46,7 +46,7 @@ namespace ConfigWindow
         public System.Resources.ResourceManager rm;
         private bool isLoad = false;
 
-        public SBarHook.SlideBar s;
+        public SBarHook.SlideBar slideBar;
         public class Message
         {
             public const int WM_USER = 0x400;
@@ -63,7 +63,7 @@ namespace ConfigWindow
         {
 
             InitConfigFile();
-           s = new SBarHook.SlideBar(false);
+           slideBar = new SBarHook.SlideBar(false);
 
 
             timer1.Enabled = true;
@@ -99,10 +99,10 @@ namespace ConfigWindow
                 XmlNode node = root.SelectSingleNode("//language");
                 language = node.InnerText;
                 launchtime = root.SelectSingleNode("//launchDuration").InnerText;
-                byte b = 0;
-                s.GetSlideBarStatus(1, ref b);
+                byte light = 0;
+                slideBar.GetSlideBarStatus(1, ref light);
 
-                if (b > 0)
+                if (light > 0)
                 {
                     isOpenLight = true;
                 }
@@ -194,21 +194,21 @@ namespace ConfigWindow
                 XmlElement root = doc.DocumentElement;
                 XmlNode node = root.SelectSingleNode("//language");
                 node.InnerText = "Chinese";
-                XmlNode node1 = root.SelectSingleNode("//light");
-                node1.InnerText = "1";
+                XmlNode lightNode = root.SelectSingleNode("//light");
+                lightNode.InnerText = "1";
 
-                XmlNode node2 = root.SelectSingleNode("//mouse");
-                node2.InnerText = "0";
+                XmlNode mouseNode = root.SelectSingleNode("//mouse");
+                mouseNode.InnerText = "0";
 
-                XmlNode node3 = root.SelectSingleNode("launchDuration");
-                node3.InnerText = "1000";
-                IntPtr t = FindWindow(null, "EvritraDesktopNavigator");
-                if (!t.Equals(IntPtr.Zero))
+                XmlNode launchDurationNode = root.SelectSingleNode("launchDuration");
+                launchDurationNode.InnerText = "1000";
+                IntPtr hwnd = FindWindow(null, "EvritraDesktopNavigator");
+                if (!hwnd.Equals(IntPtr.Zero))
                 {
                     bool handle = true;
-                    IntPtr h = SendMessage(t, Message.WM_SLIDEBAR_MOUSE, new IntPtr(0), IntPtr.Zero, ref handle);
+                    SendMessage(hwnd, Message.WM_SLIDEBAR_MOUSE, IntPtr.Zero, IntPtr.Zero, ref handle);
                 }
-                s.SetSlideBarStatus(1, 1);
+                slideBar.SetSlideBarStatus(1, 1);
                 doc.Save(xmlPath);
                 Close();
             }
@@ -226,17 +226,15 @@ namespace ConfigWindow
             {
                 doc.Load(xmlPath);
                 XmlElement root = doc.DocumentElement;
-                XmlNode node = root.SelectSingleNode("//language");
-                
                 if (cbLight.IsChecked == true)
                 {
                     root.SelectSingleNode("//light").InnerText = "1";
-                    s.SetSlideBarStatus(1, 1);
+                    slideBar.SetSlideBarStatus(1, 1);
                 }
                 else
                 {
                     root.SelectSingleNode("//light").InnerText = "0";
-                    s.SetSlideBarStatus(1, 0);
+                    slideBar.SetSlideBarStatus(1, 0);
                 }
 
                 if (cbMouse.IsChecked == true)
@@ -244,11 +242,11 @@ namespace ConfigWindow
                     if (mouseState == "0")
                     {
                         root.SelectSingleNode("//mouse").InnerText = "1";
-                        IntPtr t = FindWindow(null, "EvritraDesktopNavigator");
-                        if (!t.Equals(IntPtr.Zero))
+                        IntPtr hwnd = FindWindow(null, "EvritraDesktopNavigator");
+                        if (!hwnd.Equals(IntPtr.Zero))
                         {
                             bool handle = true;
-                            IntPtr h = SendMessage(t, Message.WM_SLIDEBAR_MOUSE, new IntPtr(1), IntPtr.Zero, ref handle);
+                            SendMessage(hwnd, Message.WM_SLIDEBAR_MOUSE, new IntPtr(1), IntPtr.Zero, ref handle);
                         }
                     }
                 }
@@ -257,11 +255,11 @@ namespace ConfigWindow
                     if (mouseState == "1")
                     {
                         root.SelectSingleNode("//mouse").InnerText = "0";
-                        IntPtr t = FindWindow(null, "EvritraDesktopNavigator");
-                        if (!t.Equals(IntPtr.Zero))
+                        IntPtr hwnd = FindWindow(null, "EvritraDesktopNavigator");
+                        if (!hwnd.Equals(IntPtr.Zero))
                         {
                             bool handle = true;
-                            IntPtr h = SendMessage(t, Message.WM_SLIDEBAR_MOUSE, new IntPtr(0), IntPtr.Zero, ref handle);
+                            SendMessage(hwnd, Message.WM_SLIDEBAR_MOUSE, IntPtr.Zero, IntPtr.Zero, ref handle);
                         }
                     }
                 }
@@ -278,7 +276,7 @@ namespace ConfigWindow
 
         public void InitLanguage()
         {
-            string language2;
+            string configLanguage;
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             try
@@ -287,8 +285,8 @@ namespace ConfigWindow
                 XmlElement root = doc.DocumentElement;
                 XmlNode node = root.SelectSingleNode("//language");
                 XmlNode node1 = node.ChildNodes[0];
-                language2 = node1.InnerText;
-                InitCiRm(language2);
+                configLanguage = node1.InnerText;
+                InitCiRm(configLanguage);
                 ReadResources();
             }
             catch (Exception) { }
@@ -453,11 +451,11 @@ namespace ConfigWindow
             {
                 if (!isLoad)
                 {
-                    IntPtr t = FindWindow(null, "EvritraDesktopNavigator");
-                    if (!t.Equals(IntPtr.Zero))
+                    IntPtr hwnd = FindWindow(null, "EvritraDesktopNavigator");
+                    if (!hwnd.Equals(IntPtr.Zero))
                     {
                         bool handle = true;
-                        IntPtr h = SendMessage(t, Message.WM_LDN_CLOSE, IntPtr.Zero, IntPtr.Zero, ref handle);
+                        SendMessage(hwnd, Message.WM_LDN_CLOSE, IntPtr.Zero, IntPtr.Zero, ref handle);
                     }
                 }
             }
@@ -474,7 +472,7 @@ namespace ConfigWindow
         public void InitConfigFile()
         {
 
-            if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\LenovoDesktopNavigator\DesktopNavigatorConfig.ldn"))
+            if (File.Exists(xmlPath))
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
@@ -497,8 +495,7 @@ namespace ConfigWindow
             else
             {
                 XmlDocument doc = new XmlDocument();
-                XmlDeclaration xmldecl;
-                xmldecl = doc.CreateXmlDeclaration("1.0", "utf-8", null);
+                XmlDeclaration xmldecl = doc.CreateXmlDeclaration("1.0", "utf-8", null);
                 doc.AppendChild(xmldecl);
 
                 XmlElement root = doc.CreateElement("DesktopNavigator");
@@ -521,7 +518,7 @@ namespace ConfigWindow
                 {
                     Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\LenovoDesktopNavigator");
                 }
-                doc.Save(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\LenovoDesktopNavigator\DesktopNavigatorConfig.ldn");
+                doc.Save(xmlPath);
 
 
             }
@@ -634,12 +631,12 @@ namespace ConfigWindow
             {
                 if (!isLoad)
                 {
-                    IntPtr t = FindWindow(null, "EvritraDesktopNavigator");
-                    if (!t.Equals(IntPtr.Zero))
+                    IntPtr hwnd = FindWindow(null, "EvritraDesktopNavigator");
+                    if (!hwnd.Equals(IntPtr.Zero))
                     {
                         bool handle = true;
-                        IntPtr h = SendMessage(t, Message.WM_LDN_CLOSE, IntPtr.Zero, IntPtr.Zero, ref handle);
-                        s.SetSlideBarStatus(1, 32);
+                        SendMessage(hwnd, Message.WM_LDN_CLOSE, IntPtr.Zero, IntPtr.Zero, ref handle);
+                        slideBar.SetSlideBarStatus((byte)SBarHook.SlideBarState.NOTACTIVE, 32);
                     }
                     offButton.Visibility = System.Windows.Visibility.Hidden;
                     offButton.IsEnabled = false;
